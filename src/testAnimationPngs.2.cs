@@ -1,7 +1,7 @@
 using UnityEngine;
 using Cinemachine;
 
-public class testAnimationPngs : MonoBehaviour
+public partial class testAnimationPngs : MonoBehaviour
 {
     public Sprite[] sprites;
     public SpriteRenderer rend;

@@ -120,7 +120,7 @@ public static class Program
     {
         Vector3 p = player.transform.position, c = Camera.main.transform.position;
         var mainCam = GameObject.Find("MainCam").GetComponent<CinemachineVirtualCamera>();
-        string live = mainCam.enabled ? "MainCam" : On<CinemachineVirtualCamera>("StartCam") == "on" ? "StartCam" : "none";
+        string live = mainCam.enabled ? "MainCam" : GameObject.Find("StartCam").GetComponent<Behaviour>().enabled ? "StartCam" : "none";
         return $"t={Time.time:0.00} player=({p.x:0.00},{p.y:0.00}) state={player.GetComponent<PlayerMovement>().playerState}"
             + $" facing={player.transform.localScale.x} sprite={player.GetComponent<SpriteRenderer>().sprite?.name}"
             + $" tree={GameObject.Find("Tree").GetComponent<SpriteRenderer>().sprite?.name ?? "-"}"

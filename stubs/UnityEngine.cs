@@ -165,8 +165,7 @@ namespace UnityEngine
                 foreach (Collider2D c in GameObject.Every<Collider2D>())
                 {
                     Bounds b = own.bounds, o = c.bounds;
-                    if (c != own && c.enabled && body.velocity.y <= 0 && bottom >= o.max.y - 1e-4f && b.min.y < o.max.y
-                        && b.min.x < o.max.x && o.min.x < b.max.x)
+                    if (c != own && c.enabled && body.velocity.y <= 0 && bottom >= o.max.y - 1e-4f && b.Overlaps(o))
                     {
                         body.transform.position = body.transform.position with { y = body.transform.position.y + o.max.y - b.min.y };
                         body.velocity = body.velocity with { y = 0 };

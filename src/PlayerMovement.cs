@@ -37,14 +37,17 @@ public class PlayerMovement : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
-      if (IsGrounded() && Input.GetKeyDown(KeyCode.W))
+      bool jumped = IsGrounded() && Input.GetKeyDown(KeyCode.W);
+      if (jumped)
       {
         // The jump replaces the whole velocity, so horizontal speed drops to zero until
         // HandleMovement sets it again this frame.
         rb.velocity = Vector2.up * jumpVelocity;
-        playerState = 2;
       }
       HandleMovement();
+      // HandleMovement still finds the ground on the jump's own frame, so the jumping state is
+      // set after it.
+      if (jumped) playerState = 2;
       // The tree animation is triggered once only, the first time S is pressed at or past x =
       // 16.4.
       if (transform.position.x >= 16.4f && Input.GetKeyDown(KeyCode.S) && !tree)
@@ -109,10 +112,10 @@ public class PlayerMovement : MonoBehaviour
 
     private bool IsGrounded()
     {
-        // The box is cast from the collider's own bounds, so hits within 1 unit below on layerMask
-        // count as ground.
+        // The box is cast from the collider's own bounds, so hits within 0.1 unit below on
+        // layerMask count as ground.
         RaycastHit2D raycastHit2D = Physics2D.BoxCast(pc.bounds.center, pc.bounds.size,
-          0f, Vector2.down, 1f, layerMask);
+          0f, Vector2.down, 0.1f, layerMask);
         return raycastHit2D.collider != null;
     }
 }

@@ -91,10 +91,10 @@ public class JobTests
         Level.Run(2);
         Assert.Equal("idle0", rend.sprite.name);
         Level.Run(1, KeyCode.W);
-        Level.Run(20);
-        player.GetComponent<PlayerMovement>().playerState = 2;
         Level.Run(2);
         Assert.Equal("jumping0", rend.sprite.name);
+        Level.Run(20);
+        Assert.StartsWith("jumping", rend.sprite.name);
     }
 
     [Fact]

@@ -38,8 +38,8 @@ public class CameraFollow : MonoBehaviour
             } 
             else if (transform.position.x <= transitionEnd)
             {
-                // The ratio is always 1 here, so the offset is 5, the same as past transitionEnd.
-                Camera.main.transform.position = new Vector3(this.transform.position.x + ((transitionEnd - transitionStart) / transitionLength * 5), Camera.main.transform.position.y, Camera.main.transform.position.z);
+                // The offset eases from 0 at transitionStart to 5 at transitionEnd.
+                Camera.main.transform.position = new Vector3(this.transform.position.x + ((this.transform.position.x - transitionStart) / transitionLength * 5), Camera.main.transform.position.y, Camera.main.transform.position.z);
                 return;
             }
             Camera.main.transform.position = new Vector3(this.transform.position.x + 5, Camera.main.transform.position.y, Camera.main.transform.position.z);

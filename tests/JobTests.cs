@@ -146,7 +146,7 @@ public class JobTests
         WalkTo(player, 7.95f);
         Assert.Equal(start, camera.position);
         WalkTo(player, 8.05f);
-        Assert.Equal(player.transform.position.x + 5, camera.position.x, 4);
+        Assert.Equal(player.transform.position.x + (player.transform.position.x - 8) / 4 * 5, camera.position.x, 4);
         WalkTo(player, 13);
         Assert.Equal(player.transform.position.x + 5, camera.position.x, 4);
         Assert.Equal(start.y, camera.position.y);

@@ -114,8 +114,7 @@ public class PlayerMovement : MonoBehaviour
     {
         // The box is cast from the collider's own bounds, so hits within 0.1 unit below on
         // layerMask count as ground.
-        RaycastHit2D raycastHit2D = Physics2D.BoxCast(pc.bounds.center, pc.bounds.size,
-          0f, Vector2.down, 0.1f, layerMask);
-        return raycastHit2D.collider != null;
+        return Physics2D.BoxCast(pc.bounds.center, pc.bounds.size,
+          0f, Vector2.down, 0.1f, layerMask).collider != null;
     }
 }
